@@ -1,0 +1,25 @@
+using UnityEngine;
+using BraneZo;
+
+namespace Dfnh
+{
+    /// <summary>
+    /// Side-collision sensor that queues code 1, which ends the run with a right hit.
+    /// </summary>
+    public class RightHitTrigger : MonoBehaviour
+    {
+        public Rigidbody2D Rigidbody;
+
+        void Awake()
+        {
+            Rigidbody = this.gameObject.GetComponent<Rigidbody2D>();
+            Rigidbody.gravityScale = 0;
+        }
+
+        void OnTriggerEnter2D(Collider2D col)
+        {
+            Log.Info("RightHitTrigger...");
+            SceneMgr.Instance.GirlScript.TriggerList.Add(1);
+        }
+    }
+}
