@@ -52,9 +52,8 @@ namespace Dfnh
                 // The prefab's placeholder children are cleared so the tofu matching the current
                 // skin replaces them.
                 PropObj.GetChildByName("TrProp").ClearAllChild();
-                GameObject propObj = PropObj.GetChildByName("TrProp")
-                    .CreateLocalChildByPrefab(SResources.Load<GameObject>("Doufu/doufu_" +
-                                                                          CommonDate.UserData.CurToufuId));
+                GameObject propObj = SResources.Load<GameObject>("Doufu/doufu_" + CommonDate.UserData.CurToufuId)
+                    .CreateLocalChildByPrefab(PropObj.GetChildByName("TrProp"));
                 propObj
                     .GetChildByName("Text")
                     .gameObject.SetActive(false);
@@ -67,9 +66,8 @@ namespace Dfnh
                 Dir = -1;
                 PropObj = Prop_L.CreateLocalChildByPrefab(this.gameObject);
                 PropObj.GetChildByName("TrProp").ClearAllChild();
-                GameObject propObj = PropObj.GetChildByName("TrProp")
-                    .CreateLocalChildByPrefab(SResources.Load<GameObject>("Doufu/doufu_" +
-                                                                          CommonDate.UserData.CurToufuId));
+                GameObject propObj = SResources.Load<GameObject>("Doufu/doufu_" + CommonDate.UserData.CurToufuId)
+                    .CreateLocalChildByPrefab(PropObj.GetChildByName("TrProp"));
                 propObj.GetChildByName("Text")
                     .gameObject.SetActive(false);
                 propObj.AddComponent<Doufu>().Dir = -1;
