@@ -30,7 +30,7 @@ namespace Tests
         {
             int loaded = 0;
             SSceneManager.LoadSceneAsync("Main", () => loaded++);
-            ServiceTests.Frames(2);
+            Game.Frames(2);
             Assert.Equal(1, loaded);
         }
 
@@ -39,7 +39,7 @@ namespace Tests
         {
             ShowFPS.Init();
             ShowFPS fps = CommonSingleton.Instance.GetComponent<ShowFPS>();
-            ServiceTests.Frames(16);
+            Game.Frames(16);
             Assert.Equal(30, (float)typeof(ShowFPS).GetField("m_FPS", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fps), 2);
         }
 
@@ -55,11 +55,11 @@ namespace Tests
             root.AddComponent<SFrameAnimation>();
 
             int Shown() => frames.Single(f => f.activeSelf) == frames[0] ? 0 : frames.Single(f => f.activeSelf) == frames[1] ? 1 : 2;
-            ServiceTests.Frames(1);
+            Game.Frames(1);
             Assert.Equal(0, Shown());
-            ServiceTests.Frames(15);
+            Game.Frames(15);
             Assert.Equal(1, Shown());
-            ServiceTests.Frames(30);
+            Game.Frames(30);
             Assert.Equal(0, Shown());
         }
 
@@ -72,7 +72,7 @@ namespace Tests
             ButtonAnim anim = button.AddComponent<ButtonAnim>();
             anim.MoveImg = image;
             anim.TargetPosition = new Vector3(0, -5, 0);
-            ServiceTests.Frames(1);
+            Game.Frames(1);
 
             button.GetComponent<IPointerDownHandler>().OnPointerDown(null);
             Assert.Equal(-5, image.transform.localPosition.y);
@@ -89,14 +89,14 @@ namespace Tests
                 Screen.width = 1125;
                 Screen.height = 2436;
                 top.AddComponent<SBangScreenAdaptive>();
-                ServiceTests.Frames(1);
+                Game.Frames(1);
                 Assert.Equal(-1080f / 1125 * 96, top.transform.localPosition.y, 3);
 
                 Screen.width = 1080;
                 Screen.height = 1920;
                 GameObject other = new GameObject("Other");
                 other.AddComponent<SBangScreenAdaptive>();
-                ServiceTests.Frames(1);
+                Game.Frames(1);
                 Assert.Equal(0, other.transform.localPosition.y);
             }
             finally
@@ -117,7 +117,7 @@ namespace Tests
             Material mat = new Material { name = "wall" };
             wall.AddComponent<MeshRenderer>().sharedMaterials = new[] { mat };
             BoxCollider collider = wall.AddComponent<BoxCollider>();
-            ServiceTests.Frames(1);
+            Game.Frames(1);
             Assert.True(camera.GetComponent<BoxCollider>().isTrigger);
 
             camera.SendMessage("OnTriggerStay", collider);
@@ -180,7 +180,7 @@ namespace Tests
             GameObject block = new GameObject("Block");
             GameObject[] parts = { Child(block, "A"), Child(block, "B") };
             block.AddComponent<AddBoxCollider>();
-            ServiceTests.Frames(1);
+            Game.Frames(1);
 
             Assert.Single(block.GetComponentsInChildren<BoxCollider>());
             Assert.NotNull(block.GetComponent<BoxCollider>());
@@ -198,9 +198,9 @@ namespace Tests
             coins.SetActive(true);
             Assert.All(coin, c => Assert.True(c.activeSelf));
 
-            ServiceTests.Frames(15);
+            Game.Frames(15);
             Assert.Contains(coin, c => c.transform.position.x != 0);
-            ServiceTests.Frames(45);
+            Game.Frames(45);
             Assert.All(coin, c => Assert.False(c.activeSelf));
             Assert.All(coin, c => Assert.Equal(100, c.transform.position.y));
         }

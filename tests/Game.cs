@@ -32,6 +32,14 @@ namespace Tests
             return new Host();
         }
 
+        public static void Frames(int count)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                StandIn.Frame(Host.FrameTime);
+            }
+        }
+
         public static void Play(this Host host, params string[] commands)
         {
             foreach (string command in commands)

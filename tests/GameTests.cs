@@ -43,6 +43,16 @@ namespace Tests
             Assert.Null(Game.Panel<UiPlayPanel>());
             Assert.Same(Game.Panel<UiResultPanel>(), Game.Top());
             Assert.Equal(2, CommonDate.UserData.MapId);
+            // The camera zooms out to fit the ten tofu.
+            Assert.Equal(0.5f, SceneMgr.Instance.TrMap.localScale.x);
+        }
+
+        [Fact]
+        public void FromLevelElevenOnEachLevelNeedsOneMoreTofu()
+        {
+            var host = Game.Start("{\"MapId\":11}");
+            host.Play("tap Btn_Guanka");
+            Assert.Equal(3000, SceneMgr.Instance.TrFinish.localPosition.y);
         }
 
         [Fact]
@@ -98,11 +108,14 @@ namespace Tests
 
             host.Play("wait 0.3", "tap Btn_Close");
             Assert.Same(Game.Panel<UiFuhuoPanel>(), Game.Top());
+            GameObject hitBy = SceneMgr.Instance.CreateProps.PropObj;
             host.Play("tap Btn_Ad");
             Assert.False(CommonDate.GameOver);
             Assert.Null(Game.Panel<UiFuhuoPanel>());
+            host.Play("wait 1.1");
+            Assert.NotSame(hitBy, SceneMgr.Instance.CreateProps.PropObj);
 
-            host.Play("wait 1.1", "hit right", "wait 1.1", "wait 2", "tap Btn_Close", "wait 1.6");
+            host.Play("hit right", "wait 1.1", "wait 2", "tap Btn_Close", "wait 1.6");
             Assert.Null(Game.Panel<UiFuhuoPanel>());
             Assert.Null(Game.Panel<UiPlayPanel>());
             Assert.Same(Game.Panel<UiResultPanel>(), Game.Top());
@@ -126,6 +139,8 @@ namespace Tests
             host.Play("tap Btn_Home");
             UiMenuPanel menu = Game.Panel<UiMenuPanel>();
             Assert.Same(menu, Game.Top());
+            Assert.Equal(0, SceneMgr.Instance.TrDesk.localPosition.y);
+            Assert.Equal(1, SceneMgr.Instance.TrProps.childCount);
             Assert.Equal(10, CommonDate.UserData.Coin);
             host.Play("wait 1.6");
             Assert.Equal(15, CommonDate.UserData.Coin);

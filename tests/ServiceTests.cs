@@ -59,25 +59,17 @@ namespace Tests
             StandIn.Reset();
             var answers = new System.Collections.Generic.List<string>();
             AppStoreHelper.Instance.BuyProduct("coins", (ok, id) => answers.Add(ok + " " + id));
-            Frames(29);
+            Game.Frames(29);
             Assert.Empty(answers);
-            Frames(1);
+            Game.Frames(1);
             AppStoreHelper.Instance.StartBuyProduct("skin", "s1", "o1", "", (ok, id) => answers.Add(ok + " " + id));
-            Frames(30);
+            Game.Frames(30);
             Assert.Equal(new[] { "True coins", "True skin" }, answers);
 
             LoginListener listener = AppStoreHelper.Instance.gameObject.AddComponent<LoginListener>();
             AppStoreHelper.Instance.QuickLogin();
             Assert.Equal("loginFail", listener.Message);
             Assert.Equal("", AppStoreHelper.Instance.GetUserInfo());
-        }
-
-        internal static void Frames(int count)
-        {
-            for (int i = 0; i < count; i++)
-            {
-                StandIn.Frame(1f / 30);
-            }
         }
 
         class LoginListener : MonoBehaviour

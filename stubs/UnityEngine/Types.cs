@@ -34,8 +34,6 @@ namespace UnityEngine
 
         internal static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
         internal static Vector3 Divide(Vector3 a, Vector3 b) => new Vector3(a.x / b.x, a.y / b.y, a.z / b.z);
-
-        public override string ToString() => $"({x}, {y}, {z})";
     }
 
     public struct Vector2
