@@ -54,7 +54,7 @@ namespace Tests
             }
             root.AddComponent<SFrameAnimation>();
 
-            int Shown() => frames.Single(f => f.activeSelf) == frames[0] ? 0 : frames.Single(f => f.activeSelf) == frames[1] ? 1 : 2;
+            int Shown() => System.Array.IndexOf(frames, frames.Single(f => f.activeSelf));
             Game.Frames(1);
             Assert.Equal(0, Shown());
             Game.Frames(15);
@@ -178,7 +178,8 @@ namespace Tests
         public void AddBoxColliderGivesTheObjectOneColliderAndLeavesTheChildrenBare()
         {
             GameObject block = new GameObject("Block");
-            GameObject[] parts = { Child(block, "A"), Child(block, "B") };
+            Child(block, "A");
+            Child(block, "B");
             block.AddComponent<AddBoxCollider>();
             Game.Frames(1);
 
