@@ -169,6 +169,15 @@ namespace Tests
             Assert.Equal(35, all.GetComponent<MeshFilter>().sharedMesh.vertexCount);
             Assert.Equal(3, all.GetComponent<MeshRenderer>().sharedMaterials.Length);
 
+            // No chunk goes past the 16-bit index limit.
+            MeshFilter[] large = { new GameObject("A").AddComponent<MeshFilter>(), new GameObject("B").AddComponent<MeshFilter>() };
+            large[0].sharedMesh = new Mesh { vertexCount = 60000 };
+            large[1].sharedMesh = new Mesh { vertexCount = 6000 };
+            Transform big = new GameObject("Big").transform;
+            merge.CombineMesh(big, large.ToList(), new[] { new Material { name = "big" } });
+            Assert.Equal(new[] { 60000, 6000 },
+                Enumerable.Range(0, big.childCount).Select(i => big.GetChild(i).GetComponent<MeshFilter>().sharedMesh.vertexCount));
+
             Application.dataPath = Path.Combine(Path.GetTempPath(), "DfnhTests", "data");
             merge.SaveFbx("mesh");
             Assert.True(new FileInfo(Path.Combine(Application.dataPath, "model.fbx")).Length > 0);

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using BraneZo;
 using Dfnh;
@@ -50,6 +51,8 @@ namespace Tests
             Assert.Equal("", Game.Output(() => SDKManager.Instance.Vibrate(20)));
             SDKManager.IsVibrate = true;
 
+            // Mono, which Unity runs, starts the type initializer as soon as Event is compiled.
+            RuntimeHelpers.RunClassConstructor(typeof(UMManager).TypeHandle);
             Assert.Contains("UM Event key:Guanka", Game.Output(() => UMManager.Event("Guanka")));
         }
 

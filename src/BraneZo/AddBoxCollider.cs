@@ -31,7 +31,7 @@ namespace BraneZo
                     // Center is moved into this object's space by adding the child's local
                     // position; child rotation and scale are ignored.
                     newBox.center = cBox.center + cBox.transform.localPosition;
-                    newBox.size = transform.GetChild(i).GetComponent<BoxCollider>().size;
+                    newBox.size = cBox.size;
                 }
                 DestroyImmediate(cBox);
             }
@@ -54,7 +54,7 @@ namespace BraneZo
                 if (newBox.size.y < cBox.size.y)
                 {
                     newBox.center = cBox.center + cBox.transform.localPosition;
-                    newBox.size = transform.GetChild(i).GetComponent<BoxCollider>().size;
+                    newBox.size = cBox.size;
                 }
                 DestroyImmediate(cBox);
             }

@@ -99,12 +99,13 @@ namespace BraneZo
             {
                 SetAlpha(hit.transform, true);
                 //获取其身上的MeshRenderer组件，进行下一步存储
-                MeshRenderer rend = hit.transform.GetComponent<MeshRenderer>();
-                // Only renderers on the hit object itself are tracked, but SetAlpha fades children
-                // too.
-                if (rend && !_currentRends.Contains(rend))
+                // SetAlpha fades the children too, so their renderers are tracked as well.
+                foreach (MeshRenderer rend in hit.transform.GetComponentsInChildren<MeshRenderer>())
                 {
-                    _currentRends.Add(rend);
+                    if (rend && !_currentRends.Contains(rend))
+                    {
+                        _currentRends.Add(rend);
+                    }
                 }
             }
             //恢复不再遮挡的物体

@@ -119,8 +119,8 @@ namespace BraneZo
                 ci.transform = list[i].transform.localToWorldMatrix;
                 instance.Add(ci);
                 curVertexCount += list[i].sharedMesh.vertexCount;
-                // A mesh is added before the check, so a chunk may go just past 64000.
-                if (curVertexCount >= 64000)
+                // The chunk closes before the next mesh would take it past 64000.
+                if (i + 1 < list.Count && curVertexCount + list[i + 1].sharedMesh.vertexCount > 64000)
                 {
                     newMf.sharedMesh.CombineMeshes(instance.ToArray());
                     newMf.transform.SetParent(tr);
@@ -140,7 +140,7 @@ namespace BraneZo
         public void SaveFbx(object obj)
         {
             System.Runtime.Serialization.IFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-            System.IO.Stream stream = new System.IO.FileStream(Application.dataPath + "/model.fbx", System.IO.FileMode.Create, System.IO.FileAccess.Write);
+            using System.IO.Stream stream = new System.IO.FileStream(Application.dataPath + "/model.fbx", System.IO.FileMode.Create, System.IO.FileAccess.Write);
             formatter.Serialize(stream, obj);
             stream.Close();
         }

@@ -9,10 +9,9 @@ namespace BraneZo
     public class UMManager
     {
         /// <summary>
-        /// The Java class is created in the static initializer, on first use of UMManager on any
-        /// platform.
+        /// The Java class is created in the static initializer, on Android only.
         /// </summary>
-        protected static AndroidJavaObject UM = new AndroidJavaClass("com.wellalixgame.um.UMManager");
+        protected static AndroidJavaObject UM = Application.platform == RuntimePlatform.Android ? new AndroidJavaClass("com.wellalixgame.um.UMManager") : null;
         public UMManager()
         {
 
@@ -56,9 +55,13 @@ namespace BraneZo
             switch (Application.platform)
             {
                 case RuntimePlatform.Android:
-                    // The dictionary is passed through AndroidJavaObject calls as is, so the Java
-                    // side must accept the proxied argument.
-                    UM.CallStatic("Event", key, dict);
+                    // A C# dictionary can't cross to Java, so it goes as a java.util.HashMap.
+                    AndroidJavaObject map = new AndroidJavaObject("java.util.HashMap");
+                    foreach (KeyValuePair<string, string> pair in dict)
+                    {
+                        map.Call<AndroidJavaObject>("put", pair.Key, pair.Value);
+                    }
+                    UM.CallStatic("Event", key, map);
                     break;
                 case RuntimePlatform.IPhonePlayer:
                     break;

@@ -84,8 +84,22 @@ namespace UnityEngine
 
     public class AndroidJavaObject
     {
+        public AndroidJavaObject(string className, params object[] args)
+        {
+            // As in Unity, Java classes are reachable only on Android, which this stand-in never is.
+            if (Application.platform != RuntimePlatform.Android)
+            {
+                throw new NotSupportedException("JNI: no Java class " + className + " off Android");
+            }
+        }
+
         public void Call(string methodName, params object[] args)
         {
+        }
+
+        public T Call<T>(string methodName, params object[] args)
+        {
+            return default(T);
         }
 
         public void CallStatic(string methodName, params object[] args)
@@ -101,6 +115,7 @@ namespace UnityEngine
     public class AndroidJavaClass : AndroidJavaObject
     {
         public AndroidJavaClass(string className)
+            : base(className)
         {
         }
     }
