@@ -82,10 +82,16 @@ namespace Example
             }
         }
 
+        /// <summary>The panel a tap reaches: the last one shown.</summary>
+        public static UiPanel Top()
+        {
+            return PanelRoot.WinPanel.GetComponentsInChildren<UiPanel>().Last();
+        }
+
         /// <summary>The player taps a button of the topmost shown panel.</summary>
         static void Tap(string name)
         {
-            UiPanel panel = PanelRoot.WinPanel.GetComponentsInChildren<UiPanel>().Last();
+            UiPanel panel = Top();
             GameObject button = panel.gameObject.GetChildByName(name);
             if (button == null || !button.activeInHierarchy)
             {

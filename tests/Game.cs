@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using BraneZo;
 using BraneZo.UI;
 using Dfnh;
@@ -59,12 +58,6 @@ namespace Tests
         public static T Panel<T>() where T : UiPanel
         {
             return PanelRoot.WinPanel.GetChildPanel<T>();
-        }
-
-        /// <summary>The panel a tap would reach: the last one shown.</summary>
-        public static UiPanel Top()
-        {
-            return PanelRoot.WinPanel.GetComponentsInChildren<UiPanel>().Last();
         }
 
         public static string Output(Action action)

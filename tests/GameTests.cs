@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Assets.Code.UI.UIShop;
 using BraneZo;
 using Dfnh;
+using Example;
 using UnityEngine;
 using Xunit;
 
@@ -15,7 +16,7 @@ namespace Tests
             Game.Start("{\"Coin\":250,\"Record\":7,\"MapId\":3}");
 
             UiMenuPanel menu = Game.Panel<UiMenuPanel>();
-            Assert.Same(menu, Game.Top());
+            Assert.Same(menu, Host.Top());
             Assert.Equal("250", menu.CoinLab.text);
             Assert.Equal("历史记录：7层", menu.RecordLab.text);
             Assert.Equal("第 3 关", menu.GuankaLab.text);
@@ -41,7 +42,7 @@ namespace Tests
             Assert.True(CommonDate.GameOver);
             host.Play("wait 2.6");
             Assert.Null(Game.Panel<UiPlayPanel>());
-            Assert.Same(Game.Panel<UiResultPanel>(), Game.Top());
+            Assert.Same(Game.Panel<UiResultPanel>(), Host.Top());
             Assert.Equal(2, CommonDate.UserData.MapId);
             // The camera zooms out to fit the ten tofu.
             Assert.Equal(0.5f, SceneMgr.Instance.TrMap.localScale.x);
@@ -107,7 +108,7 @@ namespace Tests
             Assert.Null(Game.Panel<UiFuhuoPanel>());
 
             host.Play("wait 0.3", "tap Btn_Close");
-            Assert.Same(Game.Panel<UiFuhuoPanel>(), Game.Top());
+            Assert.Same(Game.Panel<UiFuhuoPanel>(), Host.Top());
             GameObject hitBy = SceneMgr.Instance.CreateProps.PropObj;
             host.Play("tap Btn_Ad");
             Assert.False(CommonDate.GameOver);
@@ -118,7 +119,7 @@ namespace Tests
             host.Play("hit right", "wait 1.1", "wait 2", "tap Btn_Close", "wait 1.6");
             Assert.Null(Game.Panel<UiFuhuoPanel>());
             Assert.Null(Game.Panel<UiPlayPanel>());
-            Assert.Same(Game.Panel<UiResultPanel>(), Game.Top());
+            Assert.Same(Game.Panel<UiResultPanel>(), Host.Top());
             Assert.Equal(1, CommonDate.UserData.MapId);
         }
 
@@ -138,7 +139,7 @@ namespace Tests
 
             host.Play("tap Btn_Home");
             UiMenuPanel menu = Game.Panel<UiMenuPanel>();
-            Assert.Same(menu, Game.Top());
+            Assert.Same(menu, Host.Top());
             Assert.Equal(0, SceneMgr.Instance.TrDesk.localPosition.y);
             Assert.Equal(1, SceneMgr.Instance.TrProps.childCount);
             Assert.Equal(10, CommonDate.UserData.Coin);
@@ -153,7 +154,7 @@ namespace Tests
             var host = Game.Start();
             host.Play("tap Btn_Setting");
             UiSettingPanel settings = Game.Panel<UiSettingPanel>();
-            Assert.Same(settings, Game.Top());
+            Assert.Same(settings, Host.Top());
             Assert.Equal("开", settings.SoundLab.text);
 
             host.Play("tap Btn_Sound", "tap Btn_Shake");
@@ -165,7 +166,7 @@ namespace Tests
             Assert.Equal("关", settings.ShakeLab.text);
 
             host.Play("tap Btn_Close");
-            Assert.Same(Game.Panel<UiMenuPanel>(), Game.Top());
+            Assert.Same(Game.Panel<UiMenuPanel>(), Host.Top());
         }
 
         [Fact]
@@ -187,7 +188,7 @@ namespace Tests
             host.Play("tap Skin_0", "tap Btn_Close");
             Assert.Equal(0, CommonDate.UserData.CurSkinId);
             Assert.Equal("role_0(Clone)", SceneMgr.Instance.GirlObj.name);
-            Assert.Same(Game.Panel<UiMenuPanel>(), Game.Top());
+            Assert.Same(Game.Panel<UiMenuPanel>(), Host.Top());
             Assert.Equal("50", Game.Panel<UiMenuPanel>().CoinLab.text);
 
             host.Play("tap Btn_Guanka", "wait 1.2");
