@@ -59,9 +59,9 @@ namespace Dfnh
                     break;
                 case "Btn_Ad":
                     // When no reward ad is ready, a tap does nothing and the panel stays open.
-                    if (AdManager.Instance.IsReady("RewardVideo"))
+                    if (AdManager.Instance.IsReady(ADType.RewardVideo))
                     {
-                        AdManager.Instance.ShowAd("RewardVideo", AdDone);
+                        AdManager.Instance.ShowAd(ADType.RewardVideo, AdDone);
                     }
 
                     break;

@@ -29,9 +29,9 @@ namespace Dfnh
             // This listener is removed in OnDestroy, so it does not outlive the panel.
             EventControl.AddListener<int>(this, "AddCoin", AddCoinHandler);
 
-            if (AdManager.Instance.IsReady("Banner"))
+            if (AdManager.Instance.IsReady(ADType.Banner))
             {
-                AdManager.Instance.ShowAd("Banner");
+                AdManager.Instance.ShowAd(ADType.Banner);
             }
         }
 
