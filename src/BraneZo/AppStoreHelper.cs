@@ -156,9 +156,7 @@ namespace BraneZo
         /// </summary>
         private string _CreateUserInfo(string type, string userId, string userName, string password, string token)
         {
-            string userInfo = string.Empty;
-            userInfo = "type=" + type + "&id=" + userId + "&userName=" + userName + "&password=" + password + "&token=" + token;
-            return userInfo;
+            return "type=" + type + "&id=" + userId + "&userName=" + userName + "&password=" + password + "&token=" + token;
         }
 
         public string GetUserInfo()

@@ -13,7 +13,7 @@ namespace BraneZo
         float m_FPS = 0;
         public static void Init()
         {
-            UnitySingleton<CommonSingleton>.Instance.gameObject.AddComponent<ShowFPS>();
+            CommonSingleton.Instance.gameObject.AddComponent<ShowFPS>();
         }
         void Start()
         {

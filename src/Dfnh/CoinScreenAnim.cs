@@ -1,7 +1,6 @@
 using DG.Tweening;
 using UnityEngine;
 using BraneZo;
-using DG.Tweening;
 
 namespace Dfnh
 {

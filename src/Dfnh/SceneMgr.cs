@@ -179,12 +179,11 @@ namespace Dfnh
             }
             else
             {
-                int targetLevel = finishLevel;
-                CurProgress = (float) Cnt / targetLevel;
+                CurProgress = (float) Cnt / finishLevel;
                 Log.Debug($"cnt: {Cnt} -- CurProgress: {CurProgress}");
                 // Reaching the target ends the run as a win; the results screen opens 1 s plus 1.5
                 // s later.
-                if (Cnt >= targetLevel)
+                if (Cnt >= finishLevel)
                 {
                     CommonDate.GameOver = true;
                     CommonDate.IsWin = true;
