@@ -56,8 +56,8 @@ namespace BraneZo
                 case RuntimePlatform.Android:
                     // Android ignores time and always vibrates with the pattern wait 0 ms, vibrate
                     // 10 ms; -1 means no repeat.
-                    long[] _parttern = { 0, 10 };
-                    _instance.Call("SetVibrator", _parttern, -1);
+                    long[] pattern = { 0, 10 };
+                    _instance.Call("SetVibrator", pattern, -1);
                     break;
                 case RuntimePlatform.IPhonePlayer:
                     // iOS only picks between two fixed strengths: 100 ms or more uses the long

@@ -33,11 +33,11 @@ namespace BraneZo
         }
         void OnGUI()
         {
-            GUIStyle bb = new GUIStyle();
-            bb.normal.background = null;    //这是设置背景填充的
-            bb.normal.textColor = new Color(1.0f, 0.0f, 0.0f);   //设置字体颜色的
-            bb.fontSize = 16;       //当然，这是字体大小
-            GUI.Label(new Rect(Screen.width - 100, 10, 200, 60), "FPS: " + m_FPS, bb);//在屏幕右上角显示FPS
+            GUIStyle style = new GUIStyle();
+            style.normal.background = null;    //这是设置背景填充的
+            style.normal.textColor = new Color(1.0f, 0.0f, 0.0f);   //设置字体颜色的
+            style.fontSize = 16;       //当然，这是字体大小
+            GUI.Label(new Rect(Screen.width - 100, 10, 200, 60), "FPS: " + m_FPS, style);//在屏幕右上角显示FPS
         }
     }
 }

@@ -25,7 +25,7 @@ namespace Dfnh
             // Coins scatter around the midpoint between this object and the target before
             // converging.
             TmpCoinPoint = (TrTarget.position + this.transform.position) / 2;
-            float temp = 0;
+            float delay = 0;
             float time = 0.7f;
             // Children 0 to 4 scatter to the right of the midpoint and children 5 to 9 to the
             // left; each is started 0.1 s after the one before it, so the delays run from 0.1 s to
@@ -35,17 +35,17 @@ namespace Dfnh
                 Transform tr = this.transform.GetChild(i);
                 Vector3 point = TmpCoinPoint + new Vector3(Random.Range(8, 10),
                     Random.Range(-_offset, _offset), 0);
-                temp += 0.1f;
-                Anim(tr, temp, time, point, TrTarget.position);
+                delay += 0.1f;
+                Anim(tr, delay, time, point, TrTarget.position);
             }
 
-            temp = 0;
+            delay = 0;
             for (int i = 5; i < 10; i++)
             {
                 Transform tr = this.transform.GetChild(i);
                 Vector3 point = TmpCoinPoint - new Vector3(Random.Range(8, 10), Random.Range(-_offset, _offset), 0);
-                temp += 0.1f;
-                Anim(tr, temp, time, point, TrTarget.position);
+                delay += 0.1f;
+                Anim(tr, delay, time, point, TrTarget.position);
             }
         }
 

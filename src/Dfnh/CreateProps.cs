@@ -44,8 +44,8 @@ namespace Dfnh
 
             // Odd values from 0 to 9 spawn on the left moving right (Dir 1) and even values spawn
             // on the right moving left, each with a five in ten chance.
-            int temp = Random.Range(0, 10);
-            if (temp % 2 == 1)
+            int roll = Random.Range(0, 10);
+            if (roll % 2 == 1)
             {
                 Dir = 1;
                 PropObj = Prop_R.CreateLocalChildByPrefab(this.gameObject);

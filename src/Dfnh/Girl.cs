@@ -46,8 +46,8 @@ namespace Dfnh
             if (TriggerList.Count > 0)
             {
                 IsTrigger = true;
-                int temp = TriggerList[0];
-                if (temp == 0)
+                int code = TriggerList[0];
+                if (code == 0)
                 {
                     DropHandler();
                 }
@@ -59,7 +59,7 @@ namespace Dfnh
                     IsTrigger = false;
                     CommonDate.GameOver = true;
                     this.transform.DOKill();
-                    HitHandler(temp);
+                    HitHandler(code);
                     SSoundManager.PlayOnce(ClipsManager.HitClip);
 
                     this.gameObject.Invoke(1, () => { EventControl.Dispatch(this, "Fuhuo"); });
@@ -88,9 +88,9 @@ namespace Dfnh
         /// <summary>
         /// Any code other than -1 or 1 plays no hit animation.
         /// </summary>
-        private void HitHandler(int cnt)
+        private void HitHandler(int code)
         {
-            if (cnt == -1)
+            if (code == -1)
             {
                 Anim.Play("hit_left");
                 this.transform.DOLocalMoveX(-2, 0.5f);
@@ -99,7 +99,7 @@ namespace Dfnh
                     this.transform.DOLocalMoveY(1, 0.5f);
                 });
             }
-            else if (cnt == 1)
+            else if (code == 1)
             {
                 Anim.Play("hit_right");
                 this.transform.DOLocalMoveX(2, 0.5f);
@@ -201,10 +201,10 @@ namespace Dfnh
                 // Points for a clean landing are the combo plus one, capped at 5: combo 1 scores 2
                 // and combo 4 or higher scores 5. A landing that is not clean scores 1 and resets
                 // the combo.
-                int temp = Lianji + 1;
-                if (temp > 5) temp = 5;
-                Score += temp;
-                EventControl.Dispatch<int>(this, "AddScore", temp);
+                int points = Lianji + 1;
+                if (points > 5) points = 5;
+                Score += points;
+                EventControl.Dispatch<int>(this, "AddScore", points);
             }
             else
             {

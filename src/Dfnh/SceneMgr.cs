@@ -63,7 +63,7 @@ namespace Dfnh
             }
         }
 
-        public void ChangeDoufu(int skinId)
+        public void ChangeDoufu(int toufuId)
         {
             TrProps.ClearAllChild();
             SResources.Load<GameObject>("Doufu/doufu_" + CommonDate.UserData.CurToufuId)
@@ -164,18 +164,18 @@ namespace Dfnh
         public void JumpFinish()
         {
             // 落地放豆腐
-            GameObject effect =
+            GameObject doufu =
                 SResources.Load<GameObject>("Doufu/doufu_" + CommonDate.UserData.CurToufuId)
                     .CreateLocalChildByPrefab(TrProps.gameObject);
             // The landed tofu is placed where the sliding tofu is at that moment, so the tower
             // keeps any offset.
-            effect.transform.position = CreateProps.PropObj.GetChildByName("TrProp").transform.position;
+            doufu.transform.position = CreateProps.PropObj.GetChildByName("TrProp").transform.position;
 
             Cnt++;
 
             if (CommonDate.IsWujin)
             {
-                effect.GetTextByName("Text").text = $"第{Cnt}层";
+                doufu.GetTextByName("Text").text = $"第{Cnt}层";
             }
             else
             {
