@@ -102,7 +102,7 @@ namespace BraneZo
                 // SetAlpha fades the children too, so their renderers are tracked as well.
                 foreach (MeshRenderer rend in hit.transform.GetComponentsInChildren<MeshRenderer>())
                 {
-                    if (rend && !_currentRends.Contains(rend))
+                    if (!_currentRends.Contains(rend))
                     {
                         _currentRends.Add(rend);
                     }

@@ -142,7 +142,6 @@ namespace BraneZo
             System.Runtime.Serialization.IFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
             using System.IO.Stream stream = new System.IO.FileStream(Application.dataPath + "/model.fbx", System.IO.FileMode.Create, System.IO.FileAccess.Write);
             formatter.Serialize(stream, obj);
-            stream.Close();
         }
     }
 }
