@@ -14,7 +14,7 @@ namespace Tests
         public void UserDataIsSavedOnceASecondAndLoadedOnTheNextStart()
         {
             var host = Game.Start();
-            string file = Path.Combine(Application.persistentDataPath, "LocalDataMgr.json");
+            string file = LocalDataMgr.Instance.DataPath;
             Assert.Equal("", File.ReadAllText(file));
 
             // LocalDataMgr keeps to wall-clock time.
